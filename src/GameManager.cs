@@ -159,9 +159,7 @@ public class GameManager : MonoBehaviour {
 			hurdleObject.SetActive (true);
 			playerObject.SetActive (true);
 			setNewQuest ();
-			// The same enumerator instance is reused across runs; a restarted finished iterator
-			// does not run its loop again.
-			StartCoroutine (healthIEnumrator);
+			StartCoroutine (healthIEnumrator = startHealthBar ());
 
 		} else {
 			PlayerPrefs.SetInt ("isTutorialShown", 1);
@@ -212,7 +210,7 @@ public class GameManager : MonoBehaviour {
 		playerObject.transform.position = new Vector3(5f,-3f,0);
 		playerObject.SetActive (true);
 		setNewQuest ();
-		StartCoroutine (healthIEnumrator);
+		StartCoroutine (healthIEnumrator = startHealthBar ());
 		splashObjectParent.SetActive (true);
 	}
 
@@ -254,6 +252,7 @@ public class GameManager : MonoBehaviour {
 
 	public void onGameOver()
 	{
+		StopCoroutine (healthIEnumrator);
 		// The active drop is the playersObject child at gameLevel, as set by setPlayer.
 		playerPosition = playersObject.transform.GetChild (gameLevel).transform.position;
 		GameObject tempInstance = Instantiate (splashObject, new Vector3(playerPosition.x,playerPosition.y,playerPosition.z), Quaternion.identity);
@@ -415,7 +414,7 @@ public class GameManager : MonoBehaviour {
 
 			healthBarDecreament = 0.00095f;
 			GameObject tempObject = Instantiate (eatableObject, new Vector3 (Random.Range (-xPosition, xPosition), Random.Range (-yPosition, yPosition), 0), Quaternion.identity);
-			tempObject.GetComponent<Eatable>().level = Eatable.levelNumber.levelThree;
+			tempObject.GetComponent<Eatable>().level = Eatable.levelNumber.LevelFive;
 
 		}
 	}
@@ -439,13 +438,17 @@ public class GameManager : MonoBehaviour {
 
 	void setPlayer()
 	{
+		Vector3 position = playerObject.transform.position;
 		int childCount = playersObject.transform.childCount;
 		for (int i = 0; i < childCount; i++) {
+			if (playersObject.transform.GetChild (i).gameObject.activeSelf) {
+				position = playersObject.transform.GetChild (i).position;
+			}
 			playersObject.transform.GetChild (i).gameObject.SetActive (false);
 		}
 		// The new drop takes the current player's position so the level change does not teleport
 		// it.
-		playersObject.transform.GetChild (gameLevel).gameObject.transform.position = playerObject.transform.position;
+		playersObject.transform.GetChild (gameLevel).gameObject.transform.position = position;
 		playersObject.transform.GetChild (gameLevel).gameObject.SetActive (true);
 	}
 

@@ -12,6 +12,7 @@ public class Tutorial : MonoBehaviour {
 
 		tutorialText="Click where index finger points. And press it until it eats it. This is the center between these two.";
 		gameStartText="Click the start button when you are ready. ";
+		text.text = tutorialText;
 	}
 	
 	// Update is called once per frame
