@@ -93,7 +93,7 @@ public static class Scene {
 		GameObject tutorialDrop = make ("TutorialDrop", manager.tutorialThings, 4f, -2f, "Player");
 		tutorialDrop.AddComponent<TutorialDrop> ().eyesObject = make ("Eyes", tutorialDrop, 4f, -2f);
 		tutorialDrop.AddComponent<Collider> ().size = square (0.6f);
-		GameObject tutorialFood = make ("TutorialFood", manager.tutorialThings, -1f, 1f, "Item");
+		GameObject tutorialFood = make ("TutorialFood", manager.tutorialThings, -1.5f, 1.5f, "Item");
 		tutorialFood.AddComponent<Eatable> ();
 		tutorialFood.AddComponent<SpriteRenderer> ().sprite = new Sprite ("food0");
 		tutorialFood.AddComponent<Collider> ().size = square (0.5f);

@@ -75,13 +75,17 @@ public class GameTests {
 	{
 		Program.launch ();
 		Assert.Contains ("sound gamePlay", output.ToString ());
-		Assert.Equal (game.startingPosition.transform.position, splashes.GetChild (0).position);
+		Movement first = splashes.GetChild (0).GetComponent<Movement> ();
+		Assert.Equal (game.startingPosition.transform.position, first.transform.position);
 		run ("wait 5");
-		Assert.Equal (game.endingPosition.transform.position, splashes.GetChild (splashes.childCount - 1).position);
+		Movement second = splashes.GetChild (splashes.childCount - 1).GetComponent<Movement> ();
+		Assert.Equal (game.endingPosition.transform.position, second.transform.position);
+		Assert.InRange (first.dropNumber, 0, 1);
+		Assert.InRange (second.dropNumber, 2, 3);
 		run ("wait 25");
-		Splash[] splashed = Engine.objects.Select (o => o.GetComponent<Splash> ()).Where (s => s != null && s.transform.parent == splashes).ToArray ();
-		Assert.NotEmpty (splashed);
-		Assert.All (splashed, s => Assert.Equal ("menuSplash" + s.splashNumber, s.GetComponent<SpriteRenderer> ().sprite.name));
+		string[] splashed = Engine.objects.Where (o => o.activeInHierarchy && o.GetComponent<Splash> () != null).Select (o => o.GetComponent<SpriteRenderer> ().sprite.name).ToArray ();
+		Assert.Contains ("menuSplash" + first.dropNumber, splashed);
+		Assert.Contains ("menuSplash" + second.dropNumber, splashed);
 		Assert.DoesNotContain (Scene.objects["MenuDrop"], Engine.objects);
 	}
 
