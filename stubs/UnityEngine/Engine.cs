@@ -50,18 +50,23 @@ namespace UnityEngine {
 		}
 
 		public static void run(float seconds) {
-			for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds * 60f)); i++) {
+			int frames = Math.Max(1, (int)Math.Round(seconds * 60f));
+			for (int i = 0; i < frames; i++) {
 				frame();
 			}
 		}
 
 		public static void frame() {
 			List<MonoBehaviour> live = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-			foreach (MonoBehaviour behaviour in live.Where(b => b.gameObject.activeInHierarchy && awoken.Add(b)).ToList()) {
-				send(behaviour, "Awake");
+			foreach (MonoBehaviour behaviour in live) {
+				if (behaviour.gameObject.activeInHierarchy && awoken.Add(behaviour)) {
+					send(behaviour, "Awake");
+				}
 			}
-			foreach (MonoBehaviour behaviour in live.Where(b => b.gameObject.activeInHierarchy && started.Add(b)).ToList()) {
-				send(behaviour, "Start");
+			foreach (MonoBehaviour behaviour in live) {
+				if (behaviour.gameObject.activeInHierarchy && awoken.Contains(behaviour) && started.Add(behaviour)) {
+					send(behaviour, "Start");
+				}
 			}
 			each(live, "Update");
 			foreach (Invocation invocation in invokes.Where(i => i.time <= Time.time + epsilon).ToList()) {
