@@ -265,8 +265,8 @@ public class GameManager : MonoBehaviour {
 
 	public void gameOver() {
 
-		// Ads play only on every second game over; between them, rewarded and plain videos
-		// alternate.
+		// Ads play only on every second game over; between them, the "video" zone and the
+		// default ad alternate.
 		if (PlayerPrefs.GetInt ("adsCount") < 1) {
 			PlayerPrefs.SetInt ("adsCount", PlayerPrefs.GetInt ("adsCount") + 1);
 		} else {
@@ -353,7 +353,6 @@ public class GameManager : MonoBehaviour {
 		}
 		gameLevel = 0;
 		previousGameLevel = 0;
-		isVideoShown = false;
 		gamePlayBG.GetComponent<Image> ().color = dropsColor [gameLevel];
 		highScore = PlayerPrefs.GetInt("highScore");
 		healthBarObject.GetComponent<Image>().fillAmount = 1f;
