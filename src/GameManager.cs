@@ -363,6 +363,7 @@ public class GameManager : MonoBehaviour {
 		if (gameLevel == 0) {
 			xPosition = instance.rightItem / 3.5f;
 			yPosition = instance.upperItem / 3.5f;
+			healthBarDecreament = 0.0005f;
 			xRandomValue = Random.Range (-xPosition, xPosition);
 			yRandomValue = Random.Range (-yPosition, yPosition);
 			// Level 0 pieces are at least 2 units from the player; the method retries recursively

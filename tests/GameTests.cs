@@ -186,10 +186,15 @@ public class GameTests {
 	public void anEmptyHealthBarEndsEachRun()
 	{
 		play ();
+		game.score = 9;
+		touch (food);
 		run ("wait 34");
 		Assert.True (game.gameOverObejt.activeSelf);
-		Assert.Equal ("SCORE 0", game.scoreText.text);
-		run ("click replay\nwait 34");
+		Assert.Equal ("SCORE 10", game.scoreText.text);
+		// A level 0 run after a level 1 run drains at level 0's pace again.
+		run ("click replay\nwait 30");
+		Assert.True (game.gamePlayObject.activeSelf);
+		run ("wait 4");
 		Assert.False (game.playerObject.activeSelf);
 		Assert.True (game.gameOverObejt.activeSelf);
 	}
