@@ -41,8 +41,8 @@ public class Movement : MonoBehaviour {
 		randomTime = Random.Range (2, 12);
 		originalPosition = this.transform.position;
 
-		Invoke ("startMovement", (float)randomTime);
-		Invoke  ("stopMovement", (float)randomTime * 2);
+		Invoke ("startMovement", randomTime);
+		Invoke  ("stopMovement", randomTime * 2);
 	}
 	
 	void orbitMovement () {
