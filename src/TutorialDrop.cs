@@ -31,7 +31,7 @@ public class TutorialDrop : MonoBehaviour
         transform.position = target + (transform.position - target).normalized * orbitDistance;
         // Rotation is about the Z axis and scaled by frame time: at 180 degrees per second and a
         // 0.02 s frame, the step is 3.6 degrees.
-        transform.RotateAround(target, new Vector3(0.0f, 0.0f, 1.0f), orbitDegreesPerSec * Time.deltaTime);
+        transform.RotateAround(target, Vector3.forward, orbitDegreesPerSec * Time.deltaTime);
         // Exact comparison, so the orbit ends here only when a step lands precisely on the start
         // point.
         if(transform.position == originalPosition)
